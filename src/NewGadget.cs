@@ -203,13 +203,13 @@ namespace GadgetBuilder
 
 			// Browse available templates
 			string dir = GetType().Assembly.CodeBase;
-			dir = dir.Substring(8, dir.LastIndexOf("/") - 8) + "/Templates";
+			dir = Path.GetDirectoryName(new Uri(dir).LocalPath) + "/Templates";
 
 			string[] templates = Directory.GetDirectories(dir);
 
 			for (int i = 0; i < templates.Length; i++)
 			{
-				string templateName = templates[i].Substring(templates[i].LastIndexOf("\\") + 1);
+				string templateName = templates[i].Substring(templates[i].LastIndexOfAny(new char[]{'\\','/'}) + 1);
 				templateList.Items.Add(templateName);
 			}
 		}
@@ -294,7 +294,7 @@ namespace GadgetBuilder
 
 			// Select template
 			string fileName = GetType().Assembly.CodeBase;
-			fileName = fileName.Substring(8, fileName.LastIndexOf("/") - 8) + "/Templates/" + templateList.SelectedItems[0].Text + "/schema.xml";
+			fileName = Path.GetDirectoryName(new Uri(fileName).LocalPath) + "/Templates/" + templateList.SelectedItems[0].Text + "/schema.xml";
 
 			// Load schema document
 			schemaDocument = new XmlDocument();
@@ -450,7 +450,7 @@ namespace GadgetBuilder
 
 				if (i == 0) // Logo
 				{
-					string licenseLogoPath = Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath) + "\\trial_logo.gif";
+					string licenseLogoPath = Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath) + "/trial_logo.gif";
 
 					phImageValue.Text = "images/" + Path.GetFileName(licenseLogoPath);
                     ph.Link = "http://www.widgetforge.example/";
@@ -519,7 +519,7 @@ namespace GadgetBuilder
 			Button fc = (Button)sender;
 			string id = (string)fc.Tag;
 
-			string oldImage = MainForm.GetWorkFolder() + "\\images\\" + GetFileNodeById(schemaDocument, id).Attributes["name"].Value;
+			string oldImage = MainForm.GetWorkFolder() + "/images/" + GetFileNodeById(schemaDocument, id).Attributes["name"].Value;
 
 			if (!replaceImages.ContainsKey(id))
 			{
@@ -537,14 +537,14 @@ namespace GadgetBuilder
 			{
 				File.Delete(oldImage);
 				string newFileName = Path.GetFileName(fd.FileName);
-				string imageDir = MainForm.GetWorkFolder() + "\\images\\";
+				string imageDir = MainForm.GetWorkFolder() + "/images/";
 				
 				replaceImages[id].newName = newFileName;
 
 				File.Copy(fd.FileName, imageDir + newFileName, true);
 
 				string fileimageurl = new Uri(imageDir + newFileName).AbsoluteUri;
-				((mshtml.IHTMLImgElement)previewBrowser.Document.GetElementById(id).DomElement).src = fileimageurl;
+				previewBrowser.Document.GetElementById(id).SetAttribute("src", fileimageurl);
 
 				TextBox txt = fileNameBoxes[id];
 				txt.Text = newFileName;
@@ -601,7 +601,7 @@ namespace GadgetBuilder
 					if (imgSrc.IndexOf("images/") != 0)
 					{
 						string fileName = Path.GetFileName(imgSrc);
-						string destination = MainForm.GetWorkFolder() + "\\images\\" + fileName;
+						string destination = MainForm.GetWorkFolder() + "/images/" + fileName;
 						try
 						{
 							File.Delete(destination);
@@ -712,7 +712,7 @@ namespace GadgetBuilder
 		private void CopyWorkSet()
 		{
 			string dir = GetType().Assembly.CodeBase;
-			dir = dir.Substring(8, dir.LastIndexOf("/") - 8);
+			dir = Path.GetDirectoryName(new Uri(dir).LocalPath);
 
 			string workFolder = MainForm.GetWorkFolder();
 
