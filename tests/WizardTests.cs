@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -21,8 +22,8 @@ namespace GadgetBuilder.Tests
 			wizard.Show();
 		}
 
-		// Clicks the named button of the next modal dialog, from inside its modal loop.
-		private void Answer(string buttonText)
+		// Clicks the named button of the next modal dialog, from inside its modal loop, after typing the file name into a file dialog.
+		private void Answer(string buttonText, string fileName = null)
 		{
 			Timer timer = new Timer();
 			answering = timer;
@@ -33,6 +34,11 @@ namespace GadgetBuilder.Tests
 				{
 					if (!form.Modal)
 						continue;
+					foreach (Control control in form.Controls)
+					{
+						if (fileName != null && control is ComboBox && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
+							control.Text = fileName;
+					}
 					foreach (Control control in form.Controls)
 					{
 						if (control is Button && control.Text == buttonText)
@@ -56,6 +62,35 @@ namespace GadgetBuilder.Tests
 		private void ChooseTemplate()
 		{
 			Find<ListView>("templateList").Items[0].Selected = true;
+		}
+
+		// Chooses the template and goes on to the given page.
+		private void GoToPage(int page)
+		{
+			Start();
+			ChooseTemplate();
+			for (int i = 1; i < page; i++)
+			{
+				Find<Button>("Next").PerformClick();
+				Preview();
+			}
+		}
+
+		// Lets the preview load its page.
+		private HtmlDocument Preview()
+		{
+			WebBrowser browser = Find<WebBrowser>("previewBrowser");
+			for (int i = 0; i < 200 && browser.Document == null; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+			return browser.Document;
+		}
+
+		private string Built(string fileName)
+		{
+			return File.ReadAllText(MainForm.GetWorkFolder() + "/" + fileName);
 		}
 
 		public void Dispose()
@@ -105,6 +140,69 @@ namespace GadgetBuilder.Tests
 
 			Assert.Equal("Gadget Builder", dialogs[1].Text);
 			Assert.True(Find<Panel>("page1").Visible);
+		}
+
+		[Fact]
+		public void NewPictureReplacesTemplateImage()
+		{
+			string picture = Path.GetTempPath() + "newback.gif";
+			File.Copy(Path.GetDirectoryName(new Uri(typeof(NewGadget).Assembly.CodeBase).LocalPath) + "/trial_logo.gif", picture, true);
+			GoToPage(2);
+			TableLayoutPanel images = Find<TableLayoutPanel>("imagesTable");
+			Answer("Open", picture);
+			((Button)images.GetControlFromPosition(2, 0)).PerformClick();
+
+			string imageDir = MainForm.GetWorkFolder() + "/images/";
+			Assert.True(File.Exists(imageDir + "newback.gif"));
+			Assert.False(File.Exists(imageDir + "background.png"));
+			Assert.Equal("newback.gif", images.GetControlFromPosition(1, 0).Text);
+			Assert.Equal(new Uri(imageDir + "newback.gif").AbsoluteUri, Preview().GetElementById("background").GetAttribute("src"));
+			Find<Button>("Next").PerformClick();
+			Find<Button>("Next").PerformClick();
+			Assert.Contains("<img id=\"background\" src=\"images/newback.gif\">", Built("gadget.html"));
+		}
+
+		[Fact]
+		public void PlaceholderChangedToTextWithLinkGoesIntoBuiltPage()
+		{
+			GoToPage(3);
+			TableLayoutPanel placeholders = Find<TableLayoutPanel>("placeholdersPanel");
+			Assert.False(placeholders.GetControlFromPosition(0, 0).Enabled);
+			((RadioButton)placeholders.GetControlFromPosition(0, 2)).PerformClick();
+			Find<RadioButton>("phTypeText").PerformClick();
+			Find<TextBox>("phLink").Text = "http://example.org/";
+			Find<TextBox>("phTextValue").Text = "Hello";
+
+			string html = "<A href='http://example.org/'><FONT class='placeholdertext'>Hello</FONT></A>";
+			Assert.Equal(html, Preview().GetElementById("photo").InnerHtml);
+			Find<Button>("Next").PerformClick();
+			Assert.Contains("<div id=\"photo\">" + html + "</div>", Built("gadget.html"));
+		}
+
+		[Fact]
+		public void BuildTakesOutPreviewBlocksAndEnablesOK()
+		{
+			GoToPage(3);
+			Assert.Contains("<!-- preview:begin -->", Built("gadget.html"));
+			Find<Button>("Next").PerformClick();
+
+			Assert.DoesNotContain("<!-- preview:begin -->", Built("gadget.html"));
+			Assert.Contains("DISPLAY: none", Preview().GetElementById("preview").Style);
+			Assert.True(Find<Button>("OK").Enabled);
+		}
+
+		[Fact]
+		public void BackLeadsFromBuildToTemplatePage()
+		{
+			GoToPage(4);
+			Button back = Find<Button>("Back");
+			back.PerformClick();
+			Assert.True(Find<Panel>("page3").Visible);
+			back.PerformClick();
+			Assert.True(Find<Panel>("page2").Visible);
+			back.PerformClick();
+			Assert.True(Find<Panel>("page1").Visible);
+			Assert.False(back.Enabled);
 		}
 	}
 }
