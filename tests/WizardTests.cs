@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -12,7 +14,7 @@ namespace GadgetBuilder.Tests
 	{
 		private NewGadget wizard;
 		private List<Form> dialogs = new List<Form>();
-		private Timer answering = new Timer();
+		private List<Timer> answering = new List<Timer>();
 
 		// Starts the wizard as Program does, answering the trial reminder with its OK button.
 		private void Start()
@@ -26,7 +28,7 @@ namespace GadgetBuilder.Tests
 		private void Answer(string buttonText, string fileName = null)
 		{
 			Timer timer = new Timer();
-			answering = timer;
+			answering.Add(timer);
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
@@ -69,7 +71,12 @@ namespace GadgetBuilder.Tests
 		{
 			Start();
 			ChooseTemplate();
-			for (int i = 1; i < page; i++)
+			GoOn(page - 1);
+		}
+
+		private void GoOn(int pages)
+		{
+			for (int i = 0; i < pages; i++)
 			{
 				Find<Button>("Next").PerformClick();
 				Preview();
@@ -95,7 +102,8 @@ namespace GadgetBuilder.Tests
 
 		public void Dispose()
 		{
-			answering.Stop();
+			foreach (Timer timer in answering)
+				timer.Stop();
 			if (wizard != null)
 				wizard.Dispose();
 		}
@@ -127,8 +135,6 @@ namespace GadgetBuilder.Tests
 
 			((Button)table.GetControlFromPosition(2, 1)).PerformClick();
 			Assert.Equal("The gadget's version.", description.Text);
-			Assert.Equal(130, wizard.Result.Width["gadget"]);
-			Assert.Equal("Gadget", wizard.Result.RootDirectory.FileName);
 		}
 
 		[Fact]
@@ -203,6 +209,62 @@ namespace GadgetBuilder.Tests
 			back.PerformClick();
 			Assert.True(Find<Panel>("page1").Visible);
 			Assert.False(back.Enabled);
+		}
+
+		[Fact]
+		public void OkSavesGadgetToDisk()
+		{
+			string gadget = Path.GetTempPath() + "Saved.gadget";
+			File.Delete(gadget);
+			GoToPage(4);
+			Answer("Save", gadget);
+			Answer("OK");
+			Find<Button>("OK").PerformClick();
+
+			using (ZipFile zip = new ZipFile(gadget))
+			{
+				Assert.NotNull(zip.GetEntry("gadget.html"));
+				Assert.NotNull(zip.GetEntry("images/trial_logo.gif"));
+				using (StreamReader manifest = new StreamReader(zip.GetInputStream(zip.GetEntry("gadget.xml"))))
+					Assert.Contains("<name>My Gadget</name>", manifest.ReadToEnd());
+			}
+			// Mono's message box keeps its text in this field.
+			Assert.Equal("Gadget has been created and saved", dialogs[2].GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialogs[2]));
+		}
+
+		[Fact]
+		public void CancelClosesWizard()
+		{
+			Start();
+			Find<Button>("Cancel").PerformClick();
+
+			Assert.Equal(DialogResult.Cancel, wizard.DialogResult);
+			Assert.True(wizard.IsDisposed);
+		}
+
+		[Fact]
+		public void ResultDescribesGadget()
+		{
+			Start();
+			ChooseTemplate();
+			Find<TableLayoutPanel>("propertiesTable").GetControlFromPosition(1, 0).Text = "Clock";
+			GoOn(3);
+
+			Gadget result = wizard.Result;
+			Assert.Equal(new[] { "Clock", "1.0.0.0", "http://www.example.com/", "Your name" }, new[] { result.Name, result.Version, result.Website, result.Author });
+			Assert.Equal(130, result.Width["gadget"]);
+			Assert.Equal(150, result.Height["gadget"]);
+			IncludeFile root = result.RootDirectory;
+			Assert.Equal(IncludeFile.TypeOfFile.FOLDER, root.FileType);
+			IncludeFile manifest = root.Contents[0];
+			Assert.Equal(new Uri(MainForm.GetWorkFolder()).AbsoluteUri + "/gadget.xml", manifest.FilePath);
+			Assert.Equal("gadget", manifest.realtype);
+			Assert.True(manifest.ReadOnly);
+			Assert.Equal(IncludeFile.TypeOfFile.HTML, root.Contents[1].FileType);
+			Assert.False(root.Contents[1].ReadOnly);
+			IncludeFile background = root.Contents[2].Contents[0];
+			Assert.Equal(new Uri(MainForm.GetWorkFolder()).AbsoluteUri + "/images/background.png", background.FilePath);
+			Assert.Equal(IncludeFile.TypeOfFile.BINARY, background.FileType);
 		}
 	}
 }
