@@ -146,7 +146,7 @@ namespace GadgetBuilder
 			InitializeComponent();
 		}
 
-		private void SaveGadget(bool install)
+		private bool SaveGadget(bool install)
 		{
 			// Show Save Zip dialog box
 			SaveFileDialog dialog = new SaveFileDialog();
@@ -166,19 +166,23 @@ namespace GadgetBuilder
 
 				if (install)
 					System.Diagnostics.Process.Start(dialog.FileName);
+				return true;
 			}
+			return false;
 		}
 
 		private void OK_Click(object sender, EventArgs e)
 		{
 			if (optionInstallGadget.Checked)
 			{
-				SaveGadget(true);
+				if (!SaveGadget(true))
+					return;
 				System.Windows.Forms.MessageBox.Show("Gadget has been created and saved");
 			}
 			else if (optionSaveGadget.Checked)
 			{
-				SaveGadget(false);
+				if (!SaveGadget(false))
+					return;
 				System.Windows.Forms.MessageBox.Show("Gadget has been created and saved");
 			}
 			Close();
@@ -521,12 +525,6 @@ namespace GadgetBuilder
 
 			string oldImage = MainForm.GetWorkFolder() + "/images/" + GetFileNodeById(schemaDocument, id).Attributes["name"].Value;
 
-			if (!replaceImages.ContainsKey(id))
-			{
-				replaceImages[id] = new ImageReplacement();
-				replaceImages[id].oringalName = GetFileNodeById(schemaDocument, id).Attributes["name"].Value;
-			}
-
 			OpenFileDialog fd = new OpenFileDialog();
 			fd.Title = "Select image";
 			fd.AddExtension = false;
@@ -535,6 +533,12 @@ namespace GadgetBuilder
 			fd.Filter = "Image Files(*.BMP;*.JPG;*.GIF;*.PNG)|*.BMP;*.JPG;*.GIF;*.PNG";
 			if (fd.ShowDialog() == DialogResult.OK)
 			{
+				if (!replaceImages.ContainsKey(id))
+				{
+					replaceImages[id] = new ImageReplacement();
+					replaceImages[id].oringalName = GetFileNodeById(schemaDocument, id).Attributes["name"].Value;
+				}
+
 				File.Delete(oldImage);
 				string newFileName = Path.GetFileName(fd.FileName);
 				string imageDir = MainForm.GetWorkFolder() + "/images/";

@@ -155,6 +155,12 @@ namespace GadgetBuilder.Tests
 			File.Copy(Path.GetDirectoryName(new Uri(typeof(NewGadget).Assembly.CodeBase).LocalPath) + "/trial_logo.gif", picture, true);
 			GoToPage(2);
 			TableLayoutPanel images = Find<TableLayoutPanel>("imagesTable");
+			Answer("Cancel");
+			((Button)images.GetControlFromPosition(2, 0)).PerformClick();
+			GoOn(2);
+			Assert.Contains("<img id=\"background\" src=\"images/background.png\">", Built("gadget.html"));
+			Find<Button>("Back").PerformClick();
+			Find<Button>("Back").PerformClick();
 			Answer("Open", picture);
 			((Button)images.GetControlFromPosition(2, 0)).PerformClick();
 
@@ -217,8 +223,11 @@ namespace GadgetBuilder.Tests
 			string gadget = Path.GetTempPath() + "Saved.gadget";
 			File.Delete(gadget);
 			GoToPage(4);
-			Answer("Save", gadget);
+			Answer("Cancel");
 			Answer("OK");
+			Find<Button>("OK").PerformClick();
+			Assert.False(wizard.IsDisposed);
+			Answer("Save", gadget);
 			Find<Button>("OK").PerformClick();
 
 			using (ZipFile zip = new ZipFile(gadget))
@@ -229,7 +238,7 @@ namespace GadgetBuilder.Tests
 					Assert.Contains("<name>My Gadget</name>", manifest.ReadToEnd());
 			}
 			// Mono's message box keeps its text in this field.
-			Assert.Equal("Gadget has been created and saved", dialogs[2].GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialogs[2]));
+			Assert.Equal("Gadget has been created and saved", dialogs[3].GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialogs[3]));
 		}
 
 		[Fact]
