@@ -91,7 +91,7 @@ namespace GadgetBuilder
 
 		private class ImageReplacement
 		{
-			public string oringalName = "";
+			public string originalName = "";
 			public string newName = "";
 			public string fullNewFileName = "";
 		}
@@ -188,7 +188,7 @@ namespace GadgetBuilder
 			Close();
 		}
 
-		private void Cacnel_Click(object sender, EventArgs e)
+		private void Cancel_Click(object sender, EventArgs e)
 		{
 			DialogResult = DialogResult.Cancel;
 			Close();
@@ -536,7 +536,7 @@ namespace GadgetBuilder
 				if (!replaceImages.ContainsKey(id))
 				{
 					replaceImages[id] = new ImageReplacement();
-					replaceImages[id].oringalName = GetFileNodeById(schemaDocument, id).Attributes["name"].Value;
+					replaceImages[id].originalName = GetFileNodeById(schemaDocument, id).Attributes["name"].Value;
 				}
 
 				File.Delete(oldImage);
@@ -636,8 +636,8 @@ namespace GadgetBuilder
 				int id = contents.IndexOf(strReplace);
 				if (id > 0)
 				{
-					int src = contents.IndexOf(kvp.Value.oringalName, id);
-					contents = contents.Remove(src, kvp.Value.oringalName.Length);
+					int src = contents.IndexOf(kvp.Value.originalName, id);
+					contents = contents.Remove(src, kvp.Value.originalName.Length);
 					contents = contents.Insert(src, kvp.Value.newName);
 				}
 			}
@@ -1185,7 +1185,7 @@ namespace GadgetBuilder
 			this.Cancel.TabIndex = 16;
 			this.Cancel.Text = "Cancel";
 			this.Cancel.UseVisualStyleBackColor = true;
-			this.Cancel.Click += new System.EventHandler(this.Cacnel_Click);
+			this.Cancel.Click += new System.EventHandler(this.Cancel_Click);
 			// 
 			// OK
 			// 
