@@ -632,11 +632,11 @@ namespace GadgetBuilder
 		{
 			foreach (KeyValuePair<string, ImageReplacement> kvp in replaceImages)
 			{
-				string strReplace = "id=\"" + kvp.Key + "\"";
-				int id = contents.IndexOf(strReplace);
-				if (id > 0)
+				string idAttribute = "id=\"" + kvp.Key + "\"";
+				int idIndex = contents.IndexOf(idAttribute);
+				if (idIndex > 0)
 				{
-					int src = contents.IndexOf(kvp.Value.originalName, id);
+					int src = contents.IndexOf(kvp.Value.originalName, idIndex);
 					contents = contents.Remove(src, kvp.Value.originalName.Length);
 					contents = contents.Insert(src, kvp.Value.newName);
 				}
@@ -651,13 +651,13 @@ namespace GadgetBuilder
 				return;
 			}
 
-			int id = contents.IndexOf("<!-- preview:begin -->");
-			if (id > 0)
+			int begin = contents.IndexOf("<!-- preview:begin -->");
+			if (begin > 0)
 			{
-				int id2 = contents.IndexOf("<!-- preview:end -->", id);
-				if (id > 0 && id2 > id)
+				int end = contents.IndexOf("<!-- preview:end -->", begin);
+				if (begin > 0 && end > begin)
 				{
-					contents = contents.Remove(id, (id2 + 20 - id));
+					contents = contents.Remove(begin, (end + 20 - begin));
 				}
 			}
 			return;
