@@ -333,12 +333,12 @@ namespace GadgetBuilder
 
 				Label lx = new Label();
 				lx.Text = properties[i].Attributes["name"].Value;
-				lx.Anchor = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right));
+				lx.Anchor = AnchorStyles.Left | AnchorStyles.Right;
 				propertiesTable.Controls.Add(lx, 0, i);
 
 				Button b = new Button();
 				b.BackgroundImage = (Image)pictureBox1.Image.Clone();
-				b.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right));
+				b.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 				b.FlatStyle = FlatStyle.Popup;
 				b.FlatAppearance.BorderSize = 0;
 				b.BackgroundImageLayout = ImageLayout.Center;
@@ -351,7 +351,7 @@ namespace GadgetBuilder
 				{
 					case "text":
 						TextBox t = new TextBox();
-						t.Anchor = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right));
+						t.Anchor = AnchorStyles.Left | AnchorStyles.Right;
 						t.Text = properties[i].Attributes["default"].Value;
 						t.Tag = properties[i].Attributes["template"].Value;
 						t.TextChanged+=new EventHandler(txt_TextChanged);
@@ -359,7 +359,7 @@ namespace GadgetBuilder
 						break;
 					case "checkbox":
 						CheckBox chk = new CheckBox();
-						chk.Anchor = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right));
+						chk.Anchor = AnchorStyles.Left | AnchorStyles.Right;
 						chk.Tag = properties[i].Attributes["template"].Value;
 						chk.Checked = "true".Equals(properties[i].Attributes["default"].Value);
 						chk.CheckedChanged += new EventHandler(chk_CheckedChanged);
@@ -367,7 +367,7 @@ namespace GadgetBuilder
 						break;
 					case "list":
 						ComboBox c = new ComboBox();
-						c.Anchor = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right));
+						c.Anchor = AnchorStyles.Left | AnchorStyles.Right;
 						c.Tag = properties[i].Attributes["template"].Value;
 						foreach (XmlNode item in properties[i].ChildNodes)
 							c.Items.Add(item.FirstChild.Value);
@@ -392,17 +392,17 @@ namespace GadgetBuilder
 
 				Label lx = new Label();
 				lx.Text = textCaption;
-				lx.Anchor = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right));
+				lx.Anchor = AnchorStyles.Left | AnchorStyles.Right;
 				imagesTable.Controls.Add(lx, 0, i);
 
 				TextBox fileNameBox = new TextBox();
 				fileNameBox.Text = name;
-				fileNameBox.Anchor = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right));
+				fileNameBox.Anchor = AnchorStyles.Left | AnchorStyles.Right;
 				imagesTable.Controls.Add(fileNameBox, 1, i);
 
 				Button changeBtn = new Button();
 				changeBtn.BackgroundImage = (Image)browseImage.Image.Clone();
-				changeBtn.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right));
+				changeBtn.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 				changeBtn.FlatStyle = FlatStyle.Popup;
 				changeBtn.FlatAppearance.BorderSize = 0;
 				changeBtn.BackgroundImageLayout = ImageLayout.Center;
@@ -422,7 +422,7 @@ namespace GadgetBuilder
 			{
 				RadioButton rb = new RadioButton();
 				rb.Text = placeholders[i].Attributes["text"].Value;
-				rb.Anchor = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right));
+				rb.Anchor = AnchorStyles.Left | AnchorStyles.Right;
 				rb.Tag = placeholders[i].Attributes["id"].Value;
 				placeholdersPanel.Controls.Add(rb, 0, i);
 				rb.CheckedChanged += new EventHandler(r_CheckedChanged);
